@@ -29,10 +29,9 @@ namespace autoSVGConv
                     // For each file, convert it to PNG
                     foreach (String file in files)
                     {
-                        String output = file;
                         // An existing raster file with the same base name is the save target for
                         // this image.
-                        output = Path.ChangeExtension(output, "png");
+                        String output = Path.ChangeExtension(file, "png");
 
                         Console.Write("\n\nA converter '" + file + "' ... ");
                         convertSVGToPng(file, output);
